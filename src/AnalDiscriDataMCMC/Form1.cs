@@ -111,7 +111,7 @@ namespace AnalDiscriDataMCMC
            delimiter[0] = ' ';
            delimiter[1] = '\x9';
            delimiter[2] = ',';
-           delimiter[3] = '\u8140';
+           delimiter[3] = '\u3000';
            delimiter[4] = '/';
            a = str.Split(delimiter);
            int size = a.Length;

@@ -127,6 +127,13 @@ namespace cmmn
         }//end for (i<NSimu)
         dmes.Close();
     }//end main
+    // frees mu, sgm and rn once; st and resp point into Globals and stay
+    private unsafe void clear_me()
+    {
+      if (mu!=null) { Globals.Free(mu); mu=null; }
+      if (sgm!=null) { Globals.Free(sgm); sgm=null; }
+      if (rn!=null) { Globals.Free(rn); rn=null; }
+    }
     //########################################################################
     protected virtual void Dispose(bool A_1)
     {
