@@ -33,8 +33,8 @@ public class GoFixture
   {
     return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
   }
-  // presses the accept button of the next count modal dialogs
-  public static void Accept(int count)
+  // presses the accept (or cancel) button of the next count modal dialogs
+  public static void Accept(int count, bool cancel = false)
   {
     var t = new Timer { Interval = 300 };
     t.Tick += (s, e) =>
@@ -44,7 +44,7 @@ public class GoFixture
         {
           count = count - 1;
           if (count == 0) t.Stop();
-          f.AcceptButton.PerformClick();
+          (cancel ? f.CancelButton : f.AcceptButton).PerformClick();
           return;
         }
     };
@@ -93,6 +93,24 @@ public class JobTests : IClassFixture<GoFixture>
     var rates = r.Substring(r.IndexOf("acceptance rate: mu = ") + 22).Split(new[] { ", sgm = ", "\n" }, StringSplitOptions.None);
     Assert.InRange(double.Parse(rates[0]), 0.2, 0.6);
     Assert.InRange(double.Parse(rates[1]), 0.2, 0.6);
+  }
+
+  [Fact]
+  public void GoAgainAfterCancelSkipsEmptyLines()
+  {
+    var data = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+    File.WriteAllText(data, File.ReadAllText("data.txt").Replace("\n2 80 0", "\n\n2 80 0"));
+    var f = new Form1();
+    f.Show();
+    GoFixture.Field<FileDialog>(f, "openFileDialog1").FileName = data;
+    GoFixture.Field<FileDialog>(f, "saveFileDialog1").FileName = data + ".report";
+    var button = GoFixture.Field<Button>(f, "buttonGO");
+    GoFixture.Accept(1, true);
+    button.PerformClick();
+    Assert.True(button.Enabled);
+    GoFixture.Accept(2);
+    button.PerformClick();
+    Assert.Equal(70, Globals.DataCount);
   }
 
   [Fact]

@@ -156,11 +156,13 @@ namespace AnalDiscriDataMCMC
         openFileDialog1.Filter = "Text File (*.txt)|*.txt";
         if (openFileDialog1.ShowDialog() == DialogResult.Cancel)
         {
+            buttonGO.Enabled = true;
             return;
         }
         saveFileDialog1.Filter = "Text File (*.txt)|*.txt";
         if (saveFileDialog1.ShowDialog() == DialogResult.Cancel)
         {
+            buttonGO.Enabled = true;
             return;
         }
         buttonClose.Enabled = false;
@@ -173,8 +175,8 @@ namespace AnalDiscriDataMCMC
         do { s = fin.ReadLine(); if (s.Length> 0 && s[0]== '/') kk = false; }while (kk);
              Globals.DataCount=0;
              kk = true;
-        // An empty line inside the data block throws on s[0].
-        do { s = fin.ReadLine(); if (s[0]== '/') kk = false;
+        // Empty lines inside the data block are skipped, here and in the second pass.
+        do { s = fin.ReadLine(); if (s.Length== 0) continue; if (s[0]== '/') kk = false;
                                 else Globals.DataCount = Globals.DataCount + 1; }while (kk);fin.Close();
         nStim=Globals.DataCount; 
            // Guards the byte-count multiplication against uint overflow; larger counts request the
@@ -194,7 +196,7 @@ namespace AnalDiscriDataMCMC
         do { s = fin.ReadLine(); if (s.Length> 0 && s[0]== '/') kk = false; }while (kk);
              for (i = 0; i < Globals.DataCount; i = i + 1)
              {
-                    s=fin.ReadLine();
+                    do { s=fin.ReadLine(); } while (s.Length== 0);
                     // Each data line holds a label, a stimulus value and a 0/1 response, in that
                     // order.
                     a[i] = SeekStr(s,0);

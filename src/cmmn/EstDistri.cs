@@ -67,8 +67,8 @@ namespace cmmn
        // e.g. LB=0, UB=1, NPoints=10 gives steps of 0.1.
        for(k=0; k<=NPoints;k=k+1)
        {
-          // NPoints below 10 makes the divisor zero and throws.
-          if(k % (int)(NPoints*0.1)==0)
+          // NPoints below 10 shows every point, as a tenth of it rounds to zero.
+          if(k % Math.Max(1,(int)(NPoints*0.1))==0)
           {
              dmes.ShowMessage(myMsg+" "+k.ToString()+"/"+NPoints.ToString());
           }
