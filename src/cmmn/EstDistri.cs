@@ -77,9 +77,9 @@ namespace cmmn
         dmes.Close();
     }
     //########################################################################
-    protected virtual void Dispose(bool A_1)
+    protected virtual void Dispose(bool disposing)
     {
-      if (A_1)
+      if (disposing)
       {
         ReleaseOnDispose();
       }

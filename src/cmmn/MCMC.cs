@@ -135,9 +135,9 @@ namespace cmmn
       if (rn!=null) { Globals.Free(rn); rn=null; }
     }
     //########################################################################
-    protected virtual void Dispose(bool A_1)
+    protected virtual void Dispose(bool disposing)
     {
-      if (A_1)
+      if (disposing)
       {
         ReleaseOnDispose();
       }
