@@ -49,7 +49,7 @@ namespace cmmn
       sm=0;
       for(i=0; i<n; i=i+1)
       {
-         sm=sm+kernelF((x-samples[i]));
+         sm=sm+kernelF(x-samples[i]);
       }
       // Gaussian kernel density estimate: normalising by n*sqrt(2*pi)*sd makes the curve integrate
       // to 1; sd is the kernel bandwidth.

@@ -109,9 +109,7 @@ namespace cmmn
              // within the same iteration.
              LogA=LogL(mu[i+1],tmu);
              LogB=LogL(mu[i+1],sgm[i]);
-             double dr;
-             dr=LogA-LogB;
-             LogA=Globals.Exp(dr);
+             LogA=Globals.Exp(LogA-LogB);
            }else
            {
              LogA=-1;
@@ -126,7 +124,7 @@ namespace cmmn
            }
         }//end for (i<NSimu)
         dmes.Close();
-    }//end main
+    }//end do_mcmc
     // frees mu, sgm and rn once; st and resp point into Globals and stay
     private unsafe void clear_me()
     {
