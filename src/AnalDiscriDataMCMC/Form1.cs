@@ -142,15 +142,11 @@ namespace AnalDiscriDataMCMC
     {
         int i;
         int j;
-        bool kk;
+        bool searching;
         string s1;
         string[] a = null;
 
-        int nStim, nResp;
         string s = null;
-
-        a = null;
-        s1 = null;
 
         buttonGO.Enabled = false;
         openFileDialog1.Filter = "Text File (*.txt)|*.txt";
@@ -169,31 +165,29 @@ namespace AnalDiscriDataMCMC
         fin = new StreamReader(openFileDialog1.FileName, System.Text.Encoding.GetEncoding("shift-jis"));
         fout = new StreamWriter(saveFileDialog1.FileName, false, System.Text.Encoding.GetEncoding("shift-jis"));
         //######### read data file
-        kk = true;
+        searching = true;
         // Skips the header up to the first line starting with '/'; data lines follow until the
         // next '/' line. A missing marker leaves ReadLine returning null and throws.
-        do { s = fin.ReadLine(); if (s.Length> 0 && s[0]== '/') kk = false; }while (kk);
+        do { s = fin.ReadLine(); if (s.Length> 0 && s[0]== '/') searching = false; }while (searching);
              Globals.DataCount=0;
-             kk = true;
+             searching = true;
         // Empty lines inside the data block are skipped, here and in the second pass.
-        do { s = fin.ReadLine(); if (s.Length== 0) continue; if (s[0]== '/') kk = false;
-                                else Globals.DataCount = Globals.DataCount + 1; }while (kk);fin.Close();
-        nStim=Globals.DataCount; 
+        do { s = fin.ReadLine(); if (s.Length== 0) continue; if (s[0]== '/') searching = false;
+                                else Globals.DataCount = Globals.DataCount + 1; }while (searching);fin.Close();
            // Guards the byte-count multiplication against uint overflow; larger counts request the
            // maximum size so allocation fails instead of wrapping.
-           if ((uint)(nStim)<=(uint)(536870911u)){
-              Globals.Stimuli=(double*)Globals.Alloc(((uint)(nStim))*((uint)(8u)));
-            }else{Globals.Stimuli=(double*)Globals.Alloc(unchecked((uint)(-1)));}
-        nResp=Globals.DataCount; 
-           if ((uint)(nResp)<=(uint)(1073741823u)){
-              Globals.Responses=(int*)Globals.Alloc(((uint)(nResp))*((uint)(4u)));
-            }else{Globals.Responses=(int*)Globals.Alloc(unchecked((uint)(-1)));}
+           if ((uint)Globals.DataCount<=536870911u){
+              Globals.Stimuli=(double*)Globals.Alloc((uint)Globals.DataCount*8u);
+            }else{Globals.Stimuli=(double*)Globals.Alloc(uint.MaxValue);}
+           if ((uint)Globals.DataCount<=1073741823u){
+              Globals.Responses=(int*)Globals.Alloc((uint)Globals.DataCount*4u);
+            }else{Globals.Responses=(int*)Globals.Alloc(uint.MaxValue);}
              a = new string[Globals.DataCount];
              // The file is reopened because the first pass only counted lines; the second pass
              // reads them.
              fin = new StreamReader(openFileDialog1.FileName, System.Text.Encoding.GetEncoding("shift-jis"));
-             kk = true;
-        do { s = fin.ReadLine(); if (s.Length> 0 && s[0]== '/') kk = false; }while (kk);
+             searching = true;
+        do { s = fin.ReadLine(); if (s.Length> 0 && s[0]== '/') searching = false; }while (searching);
              for (i = 0; i < Globals.DataCount; i = i + 1)
              {
                     do { s=fin.ReadLine(); } while (s.Length== 0);
