@@ -73,10 +73,10 @@ public class CloseLast : ITestCaseOrderer
 }
 
 [TestCaseOrderer("CloseLast", "Tests")]
-public class JobTests : IClassFixture<GoFixture>
+public class ProgramTests : IClassFixture<GoFixture>
 {
   GoFixture go;
-  public JobTests(GoFixture go) { this.go = go; }
+  public ProgramTests(GoFixture go) { this.go = go; }
 
   static double[] Interval(string line)
   {
@@ -169,7 +169,7 @@ public class JobTests : IClassFixture<GoFixture>
   }
 }
 
-public unsafe class RuleTests
+public unsafe class UnitTests
 {
   [Fact]
   public void SeekStrSplitsOnAllDelimiters()
